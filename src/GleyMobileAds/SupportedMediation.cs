@@ -1,0 +1,13 @@
+namespace GleyMobileAds{
+    /// <summary>
+    /// Existing mediation types
+    /// </summary>
+	public enum SupportedMediation
+	{
+		/// <summary>
+		/// Mediation by fixed order or by percentage.
+		/// </summary>
+		OrderMediation,
+		PercentMediation
+	}
+}

@@ -1,0 +1,106 @@
+using UnityEngine;
+
+/// <summary>
+/// Typed wrappers around PlayerPrefs; a missing key reads as 0.
+/// </summary>
+public class Prefs : MonoBehaviour {
+
+	/// <summary>
+	/// Stored inverted: a missing key (0) means this is the first start, and setting true writes 0.
+	/// </summary>
+	public static bool FirstStart {
+		get {
+			int value = PlayerPrefs.GetInt("FirstStart");
+			return (value == 0)? true : false;
+		}
+		set {
+			int val = (value == true)? 0 : 1;
+			PlayerPrefs.SetInt("FirstStart", val);
+		}
+	}
+
+	public static bool NoAds {
+		get {
+			int value = PlayerPrefs.GetInt("NoAds");
+			return (value == 1)? true : false;
+		}
+		set {
+			int val = (value == true)? 1 : 0;
+			PlayerPrefs.SetInt("NoAds", val);
+		}
+	}
+
+	public static bool NoAdsFirst {
+		get {
+			int value = PlayerPrefs.GetInt("NoAdsFirst");
+			return (value == 1)? true : false;
+		}
+		set {
+			int val = (value == true)? 1 : 0;
+			PlayerPrefs.SetInt("NoAdsFirst", val);
+		}
+	}
+
+	public static int GameSound {
+		get { 
+			int value = PlayerPrefs.GetInt("GameSound");
+			return value;
+		} 
+		set {
+			int val = value;
+			PlayerPrefs.SetInt("GameSound", val); 
+		}
+	}
+
+	public static int GameCamera {
+		get { 
+			int value = PlayerPrefs.GetInt("GameCamera");
+			return value;
+		} 
+		set {
+			int val = value;
+			PlayerPrefs.SetInt("GameCamera", val); 
+		}
+	}
+
+	/// <summary>
+	/// Level is never lower than 1; a stored 0 or a missing key is written back as 1 on read.
+	/// </summary>
+	public static int GameLevel {
+		get { 
+			int value = PlayerPrefs.GetInt("GameLevel");
+			if(value == 0) { 
+				PlayerPrefs.SetInt("GameLevel", 1); 
+				value = PlayerPrefs.GetInt("GameLevel");
+			}
+			return value;
+		} 
+		set {
+			int val = value;
+			PlayerPrefs.SetInt("GameLevel", val); 
+		}
+	}
+
+	public static int GameScore {
+		get { 
+			int value = PlayerPrefs.GetInt("GameScore");
+			return value;
+		} 
+		set {
+			int val = value;
+			PlayerPrefs.SetInt("GameScore", val); 
+		}
+	}
+
+	public static int GameSelectedBall 
+	{
+		get { 
+			int value = PlayerPrefs.GetInt("GameSelectedBall");
+			return value;
+		} 
+		set {
+			int val = value;
+			PlayerPrefs.SetInt("GameSelectedBall", val); 
+		}
+	}
+}
