@@ -37,7 +37,7 @@ public static class Program
             {
                 case null: break;
                 case "wait": Engine.Run(F(1)); break;
-                case "tap": Engine.Frame(() => Tap(w[1], w.Length > 2 ? w[2] : null)); break;
+                case "tap": Tap(w[1], w.Length > 2 ? w[2] : null); break;
                 case "axis": Input.SetAxis("Horizontal", F(1)); Input.SetAxis("Vertical", F(2)); break;
                 case "touch": Input.SetTouch(TouchPhase.Began, new Vector2(F(1), F(2))); Engine.Frame(); break;
                 case "drag": Input.SetTouch(TouchPhase.Moved, new Vector2(F(1), F(2))); Engine.Frame(); break;
@@ -46,13 +46,13 @@ public static class Program
                 default: Console.WriteLine("Unknown command: " + line); break;
             }
         }
-        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException)
         {
             Console.WriteLine("Cannot read: " + line);
         }
     }
 
-    /// <summary>Presses a button: calls the public method of the scene's component of that type.</summary>
+    /// <summary>Presses a button: in one frame, calls the public method of the scene's component of that type.</summary>
     static void Tap(string target, string arg)
     {
         string[] parts = target.Split('.');
@@ -65,8 +65,11 @@ public static class Program
             return;
         }
         object[] args = method.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        try { method.Invoke(component, args); }
-        catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+        Engine.Frame(() =>
+        {
+            try { method.Invoke(component, args); }
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+        });
     }
 
     static void Show()

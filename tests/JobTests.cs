@@ -351,17 +351,20 @@ public class JobTests
     [Fact]
     public void Progress_SurvivesARestart()
     {
-        using var g = new GameRun();
+        using var g = new GameRun("de-DE", before: r => File.WriteAllText(r.prefs, "GameLevel=3\nGameScore=10\n"));
+        g.Do("wait 0.1", "tap GdprManager.GdprConsentTrue", "tap Init.InitLoadGame");
         g.FinishLevel();
-        g.Do("tap CameraManager.ChangeCamera", "tap Gui.SoundButton");
+        g.Do("tap Gui.OpenBallScreen", "touch 800 900", "drag 600 900", "release", "tap Skin.SelectThisBall", "tap Gui.CloseBallScreen",
+            "tap CameraManager.ChangeCamera", "tap Gui.SoundButton");
         int score = Prefs.GameScore;
 
-        g.Start();
+        g.Start("de-DE");
         g.Do("wait 1");
         var gui = GameRun.Find<Gui>();
         Assert.Equal("Game", SceneManager.current);
-        Assert.Equal("2", gui.levelText.text);
+        Assert.Equal("4", gui.levelText.text);
         Assert.Equal(score + " SCORE", gui.textTotalScore.text);
+        Assert.Same(GameRun.Find<Skin>().BallMaterials[1], GameRun.Ball.GetComponent<Renderer>().material);
         Assert.Equal("TOP CAM", GameRun.Find<CameraManager>().cameraButtonText.text);
         Assert.Equal("SoundOff", gui.SoundButtonImage.sprite.name);
     }

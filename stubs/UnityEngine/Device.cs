@@ -50,9 +50,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
-        public static float dpi { get; set; } = 420;
+        public static int width => 1080;
+        public static int height => 1920;
+        public static float dpi => 420;
     }
 
     public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer, tvOS, OSXEditor, WindowsEditor }
@@ -60,7 +60,7 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static string identifier { get; set; } = "com.placeholder.rollroad";
+        public static string identifier => "com.placeholder.rollroad";
 
         public static string temporaryCachePath =>
             Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), identifier)).FullName;

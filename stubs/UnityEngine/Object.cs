@@ -18,15 +18,12 @@ namespace UnityEngine
             var map = new Dictionary<object, object>();
             GameObject copy = source.CloneInto(map, null, position - source.transform.position);
             copy.name = source.name + "(Clone)";
-            copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (Component c in map.Values.OfType<Component>()) c.Remap(map);
             return (T)map[original];
         }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj, float t = 0f)
         {
             GameObject go = obj as GameObject;
             if (go != null) Engine.destroyAt.Add((go, Time.time + t));
@@ -105,7 +102,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
