@@ -81,13 +81,13 @@ static class Scenes
         // Retry, continue and next areas.
         gui.gameRetryAreaObj = Animated("GameRetryArea", canvas);
         gui.gameRetryArea = gui.gameRetryAreaObj.GetComponent<Animator>();
-        Text[] buttonTexts = { Label("RetryButton", gui.gameRetryAreaObj.transform, "RETRY"), Label("NewMapButton", gui.gameRetryAreaObj.transform, "NEW ROAD"),
-            Label("ContinueButton", gui.gameRetryAreaObj.transform, "CONTINUE +5s"), null };
-        gui.continueActiveButton = buttonTexts[2].gameObject;
-        gui.continueActiveButton.SetActive(false);
         gui.gameNextAreaObj = Animated("GameNextArea", canvas);
         gui.gameNextArea = gui.gameNextAreaObj.GetComponent<Animator>();
-        buttonTexts[3] = Label("NextButton", gui.gameNextAreaObj.transform, "NEXT");
+        Transform retry = gui.gameRetryAreaObj.transform;
+        Text[] buttonTexts = { Label("RetryButton", retry, "RETRY"), Label("NewMapButton", retry, "NEW ROAD"),
+            Label("ContinueButton", retry, "CONTINUE +5s"), Label("NextButton", gui.gameNextAreaObj.transform, "NEXT") };
+        gui.continueActiveButton = buttonTexts[2].gameObject;
+        gui.continueActiveButton.SetActive(false);
         gui.newLevelUnlocked = Ui("NewLevelUnlocked", canvas);
         gui.newLevelUnlockedText = Label("NewLevelUnlockedText", gui.newLevelUnlocked.transform);
 
@@ -142,7 +142,7 @@ static class Scenes
         cameras.CameraId = new[] { 0, 1, 2 };
         cameras.CameraName = new[] { "BACK CAM", "TOP CAM", "BALL CAM" };
         cameras.CameraBackPos = new[] { 4f, 1.5f, 3f };
-        cameras.GameCamerasObj = cameras.CameraName.Select((name, i) => new GameObject(name)).ToArray();
+        cameras.GameCamerasObj = cameras.CameraName.Select(name => new GameObject(name)).ToArray();
         cameras.GameCameras = cameras.GameCamerasObj.Select(go => go.AddComponent<Camera>()).ToArray();
         for (int i = 0; i < 3; i++)
         {
