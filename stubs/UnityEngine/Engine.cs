@@ -46,7 +46,7 @@ namespace UnityEngine
                 fixedTime += FixedTime;
                 Time.deltaTime = FixedTime;
                 Send("FixedUpdate");
-                Physics.Step(FixedTime);
+                foreach (Rigidbody body in Active<Rigidbody>()) body.Simulate(FixedTime);
             }
             Time.deltaTime = FrameTime;
             Send("Update");
@@ -79,7 +79,7 @@ namespace UnityEngine
             while (any)
             {
                 any = false;
-                foreach (MonoBehaviour mb in Behaviours().Where(b => !b.started).ToList())
+                foreach (MonoBehaviour mb in Active<MonoBehaviour>().Where(b => !b.started).ToList())
                 {
                     mb.started = any = true;
                     Message(mb, "Start");
@@ -87,12 +87,13 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.Where(go => go.activeInHierarchy && !go.destroyed).SelectMany(go => go.components.OfType<MonoBehaviour>());
+        /// <summary>The components of type T on the scene's active objects, in creation order.</summary>
+        internal static List<T> Active<T>() =>
+            objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToList();
 
         static void Send(string message)
         {
-            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started).ToList())
+            foreach (MonoBehaviour mb in Active<MonoBehaviour>().Where(b => b.started))
                 if (mb.gameObject.activeInHierarchy) Message(mb, message);
         }
 

@@ -32,7 +32,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Component => (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
 
         public static Object[] FindObjectsOfType(Type type) =>
-            Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).Where(type.IsInstanceOfType).ToArray();
+            Engine.Active<Component>().Where(type.IsInstanceOfType).ToArray();
     }
 
     public class GameObject : Object

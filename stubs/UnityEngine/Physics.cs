@@ -35,7 +35,7 @@ namespace UnityEngine
             Vector3 p = transform.position;
             var touching = new HashSet<Collider>();
             var inside = new HashSet<Collider>();
-            foreach (Collider c in Physics.Colliders().Where(c => c.gameObject != gameObject))
+            foreach (Collider c in Engine.Active<Collider>().Where(c => c.gameObject != gameObject))
             {
                 if (c.isTrigger) { if (c.Distance(p) < r) inside.Add(c); continue; }
                 if (!(c is BoxCollider box)) continue;
@@ -90,18 +90,5 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-    }
-
-    static class Physics
-    {
-        internal static IEnumerable<Collider> Colliders() =>
-            Engine.objects.Where(go => go.activeInHierarchy && !go.destroyed).SelectMany(go => go.components.OfType<Collider>()).ToList();
-
-        internal static void Step(float dt)
-        {
-            foreach (Rigidbody body in Engine.objects.Where(go => go.activeInHierarchy && !go.destroyed)
-                         .SelectMany(go => go.components.OfType<Rigidbody>()).ToList())
-                body.Simulate(dt);
-        }
     }
 }
