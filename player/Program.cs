@@ -79,14 +79,17 @@ public static class Program
         {
             Text text = ui.GetComponent<Text>();
             Image image = ui.GetComponent<Image>();
-            Console.WriteLine("  " + ui.gameObject.name + (text != null ? " \"" + text.text + "\"" : "")
-                + (image?.sprite != null ? " [" + image.sprite.name + "]" : "")
+            Console.WriteLine("  " + ui.gameObject.name + (text != null ? " \"" + text.text.Replace("\n", "\\n") + "\" " + text.color : "")
+                + (image?.sprite != null ? " [" + image.sprite.name + "]" : "") + (image != null ? " " + image.color : "")
                 + (image != null && image.fillAmount < 1f ? " " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
         }
-        foreach (Camera cam in UnityEngine.Object.FindObjectsOfType(typeof(Camera))) Console.WriteLine("Camera: " + cam.gameObject.name);
+        foreach (Camera cam in UnityEngine.Object.FindObjectsOfType(typeof(Camera))) Console.WriteLine("Camera: " + cam.gameObject.name + " " + cam.transform.position);
         GameObject ball = GameObject.FindGameObjectWithTag("Ball");
-        if (ball != null) Console.WriteLine("Ball: " + ball.transform.position);
-        foreach (GameObject tile in GameObject.FindGameObjectsWithTag("Road")) Console.WriteLine("Tile: " + tile.name + " " + tile.transform.position);
+        if (ball != null) Console.WriteLine("Ball: " + ball.transform.position + " " + ball.GetComponent<Renderer>().material.name);
+        GameObject shadow = GameObject.FindGameObjectWithTag("Shadow");
+        if (shadow != null) Console.WriteLine("Shadow: " + shadow.transform.position);
+        foreach (GameObject tile in GameObject.FindGameObjectsWithTag("Road"))
+            Console.WriteLine("Tile: " + tile.name + " " + tile.transform.position + " " + tile.GetComponent<Renderer>().material.GetColor("_Color"));
         foreach (GameObject crystal in GameObject.FindGameObjectsWithTag("Collect")) Console.WriteLine("Crystal: " + crystal.transform.position);
         Console.WriteLine($"Prefs: level {Prefs.GameLevel}, score {Prefs.GameScore}, ball {Prefs.GameSelectedBall}, sound {(Prefs.GameSound == 0 ? "on" : "off")}, camera {Prefs.GameCamera}, no-ads {Prefs.NoAds}");
     }

@@ -60,16 +60,16 @@ public class JobTests
         var color = GameRun.Find<Color>();
         var gui = GameRun.Find<Gui>();
         int i = color.activeColor;
-        Assert.Equal(color.headerTextColors[i], gui.levelText.color.ToString());
-        Assert.Equal(color.roadColors1[i], color.objectsMatarials[3].GetColor("_Color").ToString());
+        string show = g.Show();
+        Assert.Contains($"LevelText \"5\" {color.headerTextColors[i]}", show);
+        Assert.Contains($"Tile: StartRoad(Clone) (0.00, 0.00, 0.00) {color.startColors1[i]}", show);
+        Assert.Contains("Ball: (0.00, 0.66, 0.00) BallRed", show);
         Assert.Equal(color.headerImageColors[i], GameRun.Find<GameHome>().logoImage.color.ToString());
-        Assert.Equal("5", gui.levelText.text);
         Assert.Equal("20 SCORE", gui.textTotalScore.text);
         var cameras = GameRun.Find<CameraManager>();
         Assert.Equal(new[] { false, true, false }, cameras.GameCamerasObj.Select(c => c.activeSelf));
         Assert.Equal("TOP CAM", cameras.cameraButtonText.text);
         var skin = GameRun.Find<Skin>();
-        Assert.Same(skin.BallMaterials[1], GameRun.Ball.GetComponent<Renderer>().material);
         Assert.Same(skin.BallMaterials[1], skin.BallSelect.GetComponent<Renderer>().material);
     }
 
