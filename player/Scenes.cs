@@ -193,7 +193,9 @@ static class Scenes
         crystal.AddComponent<BoxCollider>().isTrigger = true;
         crystal.GetComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
         crystal.AddComponent<Collect>().rotationSpeed = 90;
-        crystal.AddComponent<CollectRotate>().rotationSpeed = 60;
+        GameObject inner = Prefab("CollectInner", "Untagged", color.objectsMatarials[0]);
+        inner.AddComponent<CollectRotate>().rotationSpeed = 60;
+        inner.transform.SetParent(crystal.transform, false);
         map.collectPrefab = crystal.transform;
         var pickup = Prefab("CollectEffect", "CollectEffect", color.objectsMatarials[7]);
         pickup.AddComponent<DestroyThis>().destroyTime = 1f;
