@@ -14,7 +14,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        Start(args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RollRoad", "prefs.txt"));
+        Start(args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BallGame", "prefs.txt"));
         string line;
         while ((line = Console.ReadLine()) != null) Command(line);
     }

@@ -154,7 +154,7 @@ static class Scenes
             .Select(name => new Sound { soundName = name, soundClip = new AudioClip { name = name }, soundVolume = 1f, soundPitch = 1f, soundLoop = name == "Timer" })
             .ToArray();
 
-        share.googlePlayStoreId = "com.placeholder.rollroad";
+        share.googlePlayStoreId = "com.placeholder.game";
         share.itunesStoreId = "0000000000";
 
         // Three colour themes: every colour array of Color holds one colour a theme.

@@ -19,7 +19,7 @@ public sealed class GameRun : IDisposable
     static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
     readonly TextWriter console = Console.Out;
     readonly StringWriter output = new StringWriter();
-    public readonly string prefs = Path.Combine(Path.GetTempPath(), "rollroad-test-" + Guid.NewGuid() + ".txt");
+    public readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".txt");
 
     static GameRun()
     {
@@ -85,7 +85,7 @@ public sealed class GameRun : IDisposable
     /// Rolls along the road to a tile (the end tile by default), through every tile where it turns;
     /// side shifts the path off the tiles' centres.
     /// </summary>
-    public void RollRoad(int to = -1, float side = 0f)
+    public void RollAlongRoad(int to = -1, float side = 0f)
     {
         GameObject[] tiles = Tiles;
         if (to < 0) to = tiles.Length - 1;
@@ -101,7 +101,7 @@ public sealed class GameRun : IDisposable
     public void FinishLevel()
     {
         Do("wait 1", "tap TouchPlayStart.loadPlayGame", "wait 1");
-        RollRoad();
+        RollAlongRoad();
         Do("wait 2");
     }
 

@@ -111,7 +111,7 @@ public class JobTests
         using var g = new GameRun();
         g.Do("wait 1", Play, "wait 1");
         GameObject crystal = GameObject.FindGameObjectWithTag("Collect");
-        g.RollRoad(GameRun.TileOf(crystal));
+        g.RollAlongRoad(GameRun.TileOf(crystal));
         g.Do("wait 0.1");
         var gui = GameRun.Find<Gui>();
         Assert.DoesNotContain(crystal, GameObject.FindGameObjectsWithTag("Collect"));
@@ -153,7 +153,7 @@ public class JobTests
         g.Do("wait 0.6");
         Assert.True(gui.timeStart && !gui.gameNextAreaObj.activeSelf);
         string road = string.Join(" ", GameRun.Tiles.Select(t => t.transform.position));
-        g.RollRoad(1);
+        g.RollAlongRoad(1);
         g.Do("tap Map.RetryMap");
         Assert.Equal((0f, 0f), (GameRun.Ball.position.x, GameRun.Ball.position.z));
         Assert.Equal(road, string.Join(" ", GameRun.Tiles.Select(t => t.transform.position)));
@@ -273,7 +273,7 @@ public class JobTests
         Assert.Contains("GameSound=1", File.ReadAllText(g.prefs));
         int from = g.Output.Length;
         g.Do(Play, "wait 1");
-        g.RollRoad(GameRun.TileOf(GameObject.FindGameObjectWithTag("Collect")));
+        g.RollAlongRoad(GameRun.TileOf(GameObject.FindGameObjectWithTag("Collect")));
         g.Do("wait 0.1");
         Assert.Equal("1", gui.textAddScore.text);
         Assert.DoesNotContain("Sound:", g.Output.Substring(from));
@@ -286,14 +286,15 @@ public class JobTests
     public void Share_WritesAScreenshotAndSharesTheLevel()
     {
         using var g = Saved("GameLevel=4\n");
-        string png = Path.Combine(Application.temporaryCachePath, "rollroad.png");
-        File.Delete(png);
+        foreach (string file in Directory.GetFiles(Application.temporaryCachePath, "*.png")) File.Delete(file);
         g.Do("wait 1", "tap Share.ShareButton", "wait 0.02");
+        string shared = g.Output.Split('\n').Single(l => l.StartsWith("Shared"));
+        Assert.Contains("I'm at level 4 ", shared);
+        string png = shared[(shared.LastIndexOf('[') + 1)..^1];
+        Assert.Equal(Application.temporaryCachePath, Path.GetDirectoryName(png));
         byte[] bytes = File.ReadAllBytes(png);
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, bytes[..4]);
         Assert.Equal(new byte[] { 0, 0, 4, 56, 0, 0, 7, 128 }, bytes[16..24]);
-        Assert.Contains("I'm at level 4 in Roll Road", g.Output);
-        Assert.Contains("[" + png + "]", g.Output);
     }
 
     [Fact]
@@ -318,7 +319,7 @@ public class JobTests
         Assert.False(gui.RatePanel.activeSelf || gui.blackTranBg.activeSelf);
         g.Do("tap Gui.OpenRatePanel", "tap Gui.HideRatePanel", "tap Gui.OpenAppStorePage");
         Assert.False(gui.RatePanel.activeSelf);
-        Assert.Contains("Opening market://details?id=com.placeholder.rollroad", g.Output);
+        Assert.Contains("Opening market://details?id=com.placeholder.game", g.Output);
     }
 
     [Fact]
@@ -389,7 +390,7 @@ public class JobTests
         g.Do("wait 0.1");
         Assert.NotEqual(ball, Turn<RotateBall>());
         g.Do("tap Gui.CloseBallScreen", Play, "wait 1");
-        g.RollRoad(GameRun.TileOf(crystal.gameObject));
+        g.RollAlongRoad(GameRun.TileOf(crystal.gameObject));
         g.Do("wait 1.1");
         Assert.DoesNotContain(inner, Object.FindObjectsOfType(typeof(Transform)));
         Assert.Null(GameObject.FindGameObjectWithTag("CollectEffect"));

@@ -14,7 +14,7 @@ public class RuleTests
         using var g = new GameRun();
         g.Do("wait 1", Play, "wait 1");
         int crystals = GameObject.FindGameObjectsWithTag("Collect").Length;
-        g.RollRoad(side: -0.4f);
+        g.RollAlongRoad(side: -0.4f);
         Assert.Equal(crystals, GameObject.FindGameObjectsWithTag("Collect").Length);
         var gui = GameRun.Find<Gui>();
         Assert.Equal($"Collect {crystals} Crystals", gui.gameTitleText.text);

@@ -60,7 +60,7 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static string identifier => "com.placeholder.rollroad";
+        public static string identifier => "com.placeholder.game";
 
         public static string temporaryCachePath =>
             Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), identifier)).FullName;
