@@ -152,15 +152,16 @@ public class JobTests
         Assert.False(gui.timeStart);
         g.Do("wait 0.6");
         Assert.True(gui.timeStart && !gui.gameNextAreaObj.activeSelf);
-        string road = string.Join(" ", GameRun.Tiles.Select(t => t.transform.position));
+        static string Road() => string.Join(" ", GameRun.Tiles.Select(t => t.transform.position));
+        string road = Road();
         g.RollAlongRoad(1);
         g.Do("tap Map.RetryMap");
         Assert.Equal((0f, 0f), (GameRun.Ball.position.x, GameRun.Ball.position.z));
-        Assert.Equal(road, string.Join(" ", GameRun.Tiles.Select(t => t.transform.position)));
+        Assert.Equal(road, Road());
         Assert.Equal(0, gui.passCount);
         Assert.Equal(gui.maxTime, gui.timeLeft);
         g.Do("wait 1.1", "tap Map.TryNewMap", "wait 1.1");
-        Assert.NotEqual(road, string.Join(" ", GameRun.Tiles.Select(t => t.transform.position)));
+        Assert.NotEqual(road, Road());
         Assert.True(gui.timeStart);
     }
 
