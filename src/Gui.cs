@@ -328,7 +328,7 @@ public class Gui : MonoBehaviour {
 
 		float calcAspect = ((float)Screen.height / (float)Screen.width);
 
-		string calcAspectText = calcAspect.ToString ();
+		string calcAspectText = calcAspect.ToString (System.Globalization.CultureInfo.InvariantCulture);
 
 		string checkCalcFirstThree = calcAspectText.Length > 4 ? calcAspectText.Substring (0, 4) : calcAspectText;
 

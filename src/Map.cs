@@ -83,9 +83,9 @@ public class Map : MonoBehaviour {
 
 		timeFactor = Random.Range (1.2f, 1.5f);
 
-		// CreateLength is rolled a second time here, so the time budget follows a new random
-		// length rather than createInt; for example 12 tiles at factor 1.3 gives 15.6 seconds.
-		guiManager.maxTime = CreateLength() * timeFactor;
+		// The time budget follows the road's length; for example 12 tiles at factor 1.3 gives
+		// 15.6 seconds.
+		guiManager.maxTime = createInt * timeFactor;
 		guiManager.timeLeft = guiManager.maxTime;
 
 		guiManager.levelText.text = Prefs.GameLevel.ToString();
@@ -118,14 +118,14 @@ public class Map : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rerolls the length and time for a retry but keeps the current road, so createInt can differ
-	/// from the number of tiles on screen.
+	/// Resets the time for a retry on the current road, so createInt and the time budget follow
+	/// the tiles on screen.
 	/// </summary>
 	public void RetryResetTime()
 	{		
-		createInt = CreateLength ();
+		createInt = mapRoads.Count;
 
-		guiManager.maxTime = CreateLength() * timeFactor;
+		guiManager.maxTime = createInt * timeFactor;
 		guiManager.timeLeft = guiManager.maxTime;
 
 		guiManager.levelText.text = Prefs.GameLevel.ToString();
@@ -215,7 +215,7 @@ public class Map : MonoBehaviour {
 		if(lev < 40 && lev >= 20) { cal = Random.Range (13, 16); }
 		collectMax = 6;
 
-		if(lev < 40 && lev >= 20) { cal = Random.Range (16, 22); }
+		if(lev < 40 && lev >= 30) { cal = Random.Range (16, 22); }
 		collectMax = 8;
 
 		if(lev < 60 && lev >= 40) { cal = Random.Range (23, 30); } 
@@ -457,8 +457,7 @@ public class Map : MonoBehaviour {
 		float zCol = z + Random.Range(0f, 0.4f);
 
 		int randCol = Random.Range (0, 3);
-		// The random branch uses <=, so it can place one crystal more than collectMax.
-		if(randCol == 1 && collectCount <= collectMax)
+		if(randCol == 1 && collectCount < collectMax)
 				{
 					Instantiate(collectPrefab, new Vector3(xCol, 0.75f, zCol), Quaternion.identity);
 					collectCount += 1;

@@ -55,13 +55,16 @@ public class JobTests
     [Fact]
     public void GameStart_ShowsTheThemeSavedCameraAndSkin()
     {
-        using var g = Saved("GameLevel=5\nGameScore=20\nGameCamera=1\nGameSelectedBall=1\n");
+        using var g = Saved("GameLevel=25\nGameScore=20\nGameCamera=1\nGameSelectedBall=1\n");
         g.Do("wait 1");
         var color = GameRun.Find<Color>();
         var gui = GameRun.Find<Gui>();
         int i = color.activeColor;
         string show = g.Show();
-        Assert.Contains($"LevelText \"5\" {color.headerTextColors[i]}", show);
+        Assert.Contains($"LevelText \"25\" {color.headerTextColors[i]}", show);
+        int tiles = GameRun.Tiles.Length;
+        Assert.InRange(tiles, 13, 15);
+        Assert.InRange(gui.maxTime / tiles, 1.2f, 1.5f);
         Assert.Contains($"Tile: StartRoad(Clone) (0.00, 0.00, 0.00) {color.startColors1[i]}", show);
         Assert.Contains("Ball: (0.00, 0.66, 0.00) BallRed", show);
         Assert.Equal(color.headerImageColors[i], GameRun.Find<GameHome>().logoImage.color.ToString());
@@ -152,6 +155,7 @@ public class JobTests
         Assert.False(gui.timeStart);
         g.Do("wait 0.6");
         Assert.True(gui.timeStart && !gui.gameNextAreaObj.activeSelf);
+        float time = gui.maxTime;
         static string Road() => string.Join(" ", GameRun.Tiles.Select(t => t.transform.position));
         string road = Road();
         g.RollAlongRoad(1);
@@ -159,7 +163,7 @@ public class JobTests
         Assert.Equal((0f, 0f), (GameRun.Ball.position.x, GameRun.Ball.position.z));
         Assert.Equal(road, Road());
         Assert.Equal(0, gui.passCount);
-        Assert.Equal(gui.maxTime, gui.timeLeft);
+        Assert.Equal((time, time), (gui.maxTime, gui.timeLeft));
         g.Do("wait 1.1", "tap Map.TryNewMap", "wait 1.1");
         Assert.NotEqual(road, Road());
         Assert.True(gui.timeStart);
