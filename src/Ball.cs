@@ -142,7 +142,7 @@ public class Ball : MonoBehaviour
 
     void Move()
     {
-        MoveVector = PoolInput();
+        MoveVector = PollInput();
         thisRigidbody.AddForce(MoveVector * moveSpeed);
         // The camera keeps its own height and trails the ball by gamecamBackpos on Z.
         gameCam.transform.position = new Vector3(transform.position.x, gameCam.transform.position.y, transform.position.z - gamecamBackpos);
@@ -356,7 +356,6 @@ public class Ball : MonoBehaviour
     public void GetTitleText()
     {
         float partOne = guiManager.maxTime / 2;
-        float partTwo = partOne * 3;
 
         if (guiManager.timeLeft > partOne)
         {
@@ -391,7 +390,7 @@ public class Ball : MonoBehaviour
     /// Touch and axis input are combined into an X/Z vector; the length is capped at 1 so diagonals
     /// are no faster.
     /// </summary>
-    Vector3 PoolInput()
+    Vector3 PollInput()
     {
         Vector3 dt = Vector3.zero;
         dt.x = Horizontal();
