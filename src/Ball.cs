@@ -405,13 +405,13 @@ public class Ball : MonoBehaviour
     public float Horizontal()
     {
         // Any non-zero touch value overrides keyboard or gamepad input on that axis.
-        if (TouchControl.i.dt2.x != 0) return TouchControl.i.dt2.x;
+        if (TouchControl.instance.dt2.x != 0) return TouchControl.instance.dt2.x;
         return Input.GetAxis("Horizontal");
     }
 
     public float Vertical()
     {
-        if (TouchControl.i.dt2.y != 0) return TouchControl.i.dt2.y;
+        if (TouchControl.instance.dt2.y != 0) return TouchControl.instance.dt2.y;
         return Input.GetAxis("Vertical");
     }
 

@@ -6,7 +6,7 @@ public class TouchControl : MonoBehaviour {
 	/// <summary>
 	/// Last instance assigned in Start; read by other scripts as a singleton.
 	/// </summary>
-	public static TouchControl i;
+	public static TouchControl instance;
 
 	public float screenInch;
 	public Vector2 dt;
@@ -18,7 +18,7 @@ public class TouchControl : MonoBehaviour {
 	//start
 	void Start () 
 	{
-		i = this;
+		instance = this;
 		screenInch = ( float ) getScreenInch();
 	}
 
