@@ -43,23 +43,19 @@ public class Prefs : MonoBehaviour {
 
 	public static int GameSound {
 		get { 
-			int value = PlayerPrefs.GetInt("GameSound");
-			return value;
+			return PlayerPrefs.GetInt("GameSound");
 		} 
 		set {
-			int val = value;
-			PlayerPrefs.SetInt("GameSound", val); 
+			PlayerPrefs.SetInt("GameSound", value); 
 		}
 	}
 
 	public static int GameCamera {
 		get { 
-			int value = PlayerPrefs.GetInt("GameCamera");
-			return value;
+			return PlayerPrefs.GetInt("GameCamera");
 		} 
 		set {
-			int val = value;
-			PlayerPrefs.SetInt("GameCamera", val); 
+			PlayerPrefs.SetInt("GameCamera", value); 
 		}
 	}
 
@@ -76,31 +72,26 @@ public class Prefs : MonoBehaviour {
 			return value;
 		} 
 		set {
-			int val = value;
-			PlayerPrefs.SetInt("GameLevel", val); 
+			PlayerPrefs.SetInt("GameLevel", value); 
 		}
 	}
 
 	public static int GameScore {
 		get { 
-			int value = PlayerPrefs.GetInt("GameScore");
-			return value;
+			return PlayerPrefs.GetInt("GameScore");
 		} 
 		set {
-			int val = value;
-			PlayerPrefs.SetInt("GameScore", val); 
+			PlayerPrefs.SetInt("GameScore", value); 
 		}
 	}
 
 	public static int GameSelectedBall 
 	{
 		get { 
-			int value = PlayerPrefs.GetInt("GameSelectedBall");
-			return value;
+			return PlayerPrefs.GetInt("GameSelectedBall");
 		} 
 		set {
-			int val = value;
-			PlayerPrefs.SetInt("GameSelectedBall", val); 
+			PlayerPrefs.SetInt("GameSelectedBall", value); 
 		}
 	}
 }
