@@ -140,8 +140,6 @@ public class Color : MonoBehaviour
     }
     public byte HextoRgb(string hexValue)
     {
-        int hexNumberStyle = int.Parse(hexValue, System.Globalization.NumberStyles.HexNumber);
-        byte value = System.Convert.ToByte(hexNumberStyle);
-        return value;
+        return System.Convert.ToByte(int.Parse(hexValue, System.Globalization.NumberStyles.HexNumber));
     }
 }
