@@ -294,7 +294,7 @@ public class Gui : MonoBehaviour {
 
 		if (!gameManager.firstTouchPlay) {
 
-			var gameHomeObj = (Transform)Instantiate (gameHome, new Vector3 (0, 0, 0), Quaternion.identity);
+			var gameHomeObj = Instantiate (gameHome, new Vector3 (0, 0, 0), Quaternion.identity);
 			gameHomeObj.transform.SetParent (canvasGame.transform, false);
 
             GameObject.FindGameObjectWithTag("GameHome").transform.SetSiblingIndex(0);
@@ -309,14 +309,14 @@ public class Gui : MonoBehaviour {
 
 			Vector3 pos = new Vector3 (390, 580f, 0);
 
-			var scoreIconObj = (Transform)Instantiate (scoreImageEffect, pos, Quaternion.identity);
+			var scoreIconObj = Instantiate (scoreImageEffect, pos, Quaternion.identity);
 			scoreIconObj.transform.SetParent (canvasGame.transform, false);
 
 		} else if(!CalcAspect ()){
 
 			Vector3 pos = new Vector3 (390, 680f, 0);
 
-			var scoreIconObj = (Transform)Instantiate (scoreImageEffect, pos , Quaternion.identity);
+			var scoreIconObj = Instantiate (scoreImageEffect, pos , Quaternion.identity);
 			scoreIconObj.transform.SetParent (canvasGame.transform, false);
 
 		}
@@ -326,7 +326,7 @@ public class Gui : MonoBehaviour {
 
 	private bool CalcAspect() {
 
-		float calcAspect = ((float)Screen.height / (float)Screen.width);
+		float calcAspect = ((float)Screen.height / Screen.width);
 
 		string calcAspectText = calcAspect.ToString (System.Globalization.CultureInfo.InvariantCulture);
 
@@ -756,12 +756,9 @@ public class Gui : MonoBehaviour {
         }
 
         //Random Text
-        int arrayLenght = uiArray.Count;
         int randomIndex = UnityEngine.Random.Range(0, uiArray.Count);
 
-        string rndText = uiArray[randomIndex];
-
-        return rndText;
+        return uiArray[randomIndex];
 
     }
 
