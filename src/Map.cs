@@ -137,36 +137,36 @@ public class Map : MonoBehaviour {
 	void GetRandomRoad(int state) {
 		randomWay = Random.Range (0, 3);
 
-		int gRoadPos = 0;
+		int nextPos = 0;
 		int nextX = xPos;
 		int nextZ = zPos;
 		
 		switch(randomWay)
 		{
 			case 0:
-				gRoadPos = mapPos - 1; 
+				nextPos = mapPos - 1; 
 				nextX = xPos - 1;
 				break;
 			case 1:
-				gRoadPos = mapPos + mapSize;
+				nextPos = mapPos + mapSize;
 				nextZ = zPos + 1;
 				break;
 			case 2:
-				gRoadPos = mapPos + 1; 
+				nextPos = mapPos + 1; 
 				nextX = xPos + 1;
 				break;
 			case 3: 
-				gRoadPos = mapPos - mapSize; 
+				nextPos = mapPos - mapSize; 
 				nextZ = zPos - 1;
 				break;
 		}
 
 		// A rejected cell triggers another random try by recursion; if every candidate keeps
 		// failing, the recursion does not end.
-		if(RandomControl (gRoadPos))
+		if(RandomControl (nextPos))
 		{
-			mapRoads.Add (gRoadPos);
-			mapPos = gRoadPos;
+			mapRoads.Add (nextPos);
+			mapPos = nextPos;
 			xPos = nextX;
 			zPos = nextZ;
 			InstantiateRoad (xPos, zPos, state);
