@@ -97,7 +97,6 @@ public class TouchControl : MonoBehaviour {
 		float y = Screen.height * Screen.height;
 		double inches = x + y;
 		inches = System.Math.Sqrt(inches);
-		double res = inches / getDpi();
-		return res;
+		return inches / getDpi();
 	}
 }
